@@ -1,5 +1,4 @@
 using System.Linq;
-using Nexus;
 using System.ComponentModel;
 
 namespace Civ5NexusModes.AssetViewer

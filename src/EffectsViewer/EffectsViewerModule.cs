@@ -5,7 +5,6 @@ using Firaxis.Nexus.Launcher;
 namespace Civ5NexusModes.EffectsViewer
 {
     using AssetViewer;
-    using AssetViewer.Editors;
 
     /// <summary>
     /// All mode behaviour comes from the base class, which hosts NexusEffectsViewer.

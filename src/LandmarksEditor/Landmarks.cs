@@ -1,4 +1,3 @@
-using Nexus;
 using System.Xml.Serialization;
 
 namespace Civ5NexusModes.LandmarksEditor
