@@ -17,7 +17,6 @@ namespace Tests
         [Fact]
         public void ModifiedPieceIsPaintedRed()
         {
-            Host.Program.Load(".", null);
             Assert.True(HasRed(Host.Program.PaintPieces(new[] { "Hill:m" })));
             Assert.False(HasRed(Host.Program.PaintPieces(new[] { "Hill:sp" })));
         }

@@ -112,7 +112,7 @@ namespace Tests
         [Fact]
         public void ActionResetWarnsPerGroupWithoutCompareAndInspectSelectsNodeAndNub()
         {
-            StateGraphForm form = (StateGraphForm)Host.Program.Open(InDir("state.fsmxml"), InDir("asset.fxsxml"));
+            StateGraphForm form = (StateGraphForm)Host.Program.Open(InDir("state.fsmxml"), null);
             ValidationResults results = Host.Program.Validate(form);
             ValidationResult[] warnings = results.Results.Where(result => result.Message == "Setting Action without a previous Compare").ToArray();
             Assert.Equal(2, warnings.Length);
