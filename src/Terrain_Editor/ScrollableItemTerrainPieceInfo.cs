@@ -89,6 +89,7 @@ namespace Civ5NexusModes.Terrain_Editor
 			// The text starts 16 pixels in to leave room for the selected icon at the left edge.
 			bounds.X += 16;
 			g.DrawString(terrainPieceInfo.m_sName, terrainPieceInfo.m_bModified ? fontModified : font, GetTextBrush(selected), bounds, format);
+			format.Dispose();
 		}
 	}
 }

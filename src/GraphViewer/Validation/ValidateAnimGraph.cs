@@ -57,7 +57,7 @@ namespace Civ5NexusModes.GraphViewer.Validation
                             if (pNodeAnim != null)
                             {
                                 // Check animation exists
-                                if (pAssetDoc.EventCodes.Find(a => a == pNodeAnim.EventCode) == 0)
+                                if (pAssetDoc.EventCodes.Exists(a => a == pNodeAnim.EventCode) == false)
                                 {
                                     string msg = String.Format("Animation with EC='{0}' does not exist", pNodeAnim.EventCode);
                                     results.AddFailure(ValidationResultLevel.Fail, msg, pNode);
@@ -91,7 +91,7 @@ namespace Civ5NexusModes.GraphViewer.Validation
                                     if (pNodeAnim != null)
                                     {
                                         // Check animation exists
-                                        if (set.Find(a => a == pNodeAnim.EventCode) == 0)
+                                        if (set.Exists(a => a == pNodeAnim.EventCode) == false)
                                         {
                                             string msg = String.Format("Animation with EC='{0}' does not exist in {1}", pNodeAnim.EventCode,
                                                                         pBag.Get<string>("fxsxml"));
