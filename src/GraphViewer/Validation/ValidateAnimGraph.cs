@@ -81,14 +81,14 @@ namespace Civ5NexusModes.GraphViewer.Validation
                 {
                     // The "fxsxml" key gives the list of event codes here, and is read again as a
                     // file name for the message.
-                    var set = pBag.Get<List<int>>("fxsxml");
+                    var eventCodes = pBag.Get<List<int>>("fxsxml");
                     foreach (IGraphNode pNode in pGraph.Nodes)
                     {
                         GrannyFlowNodeAnimation pNodeAnim = pNode as GrannyFlowNodeAnimation;
                         if (pNodeAnim != null)
                         {
                             // Check animation exists
-                            if (set.Exists(a => a == pNodeAnim.EventCode) == false)
+                            if (eventCodes.Exists(a => a == pNodeAnim.EventCode) == false)
                             {
                                 string msg = String.Format("Animation with EC='{0}' does not exist in {1}", pNodeAnim.EventCode,
                                                             pBag.Get<string>("fxsxml"));

@@ -77,11 +77,11 @@ namespace Civ5NexusModes.GraphViewer.Validation
                     // The same "fxsxml" key is read both as the file name and as the list of
                     // animation names.
                     string strFileName = pBag.Get<String>("fxsxml");
-                    var set = pBag.Get<List<string>>("fxsxml");
+                    var animations = pBag.Get<List<string>>("fxsxml");
                     // A missing list skips the check without any message.
-                    if (set != null)
+                    if (animations != null)
                     {
-                        foreach (string anim in set)
+                        foreach (string anim in animations)
                         {
                             IGraphNode node = pStateGraph.Nodes.Find(a => ((IGrannyStateNode)a).Asset.CompareTo(anim) == 0);
 
