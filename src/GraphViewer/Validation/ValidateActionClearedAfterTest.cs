@@ -111,7 +111,7 @@ namespace Civ5NexusModes.GraphViewer.Validation
                                     {
                                         // Only the file name of the graph goes into the message,
                                         // not its folder.
-                                        strError = String.Concat("Setting Action without a previous Compare in " + System.IO.Path.GetFileName(graphName));
+                                        strError = "Setting Action without a previous Compare in " + System.IO.Path.GetFileName(graphName);
                                     }
                                     results.AddFailure(ValidationResultLevel.Warning, strError, pNode, resetNub);
                                     bSuccess = false;
